@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using Holoville.HOTween;
+using Holoville.HOTween.Core;
+using UnityEngine;
+
+public class MouseController : BaseActorController
+{
+	private Vector3 oldPositon;
+
+	protected override void startActorMovingAnimation ()
+	{
+		if (sz.x == 0 && sz.y == 0) {
+			sz = actor.Size;
+		}
+		stopActorMovingAnimation();
+		actorSprite.IsVisible = true;
+		actorSprite.Opacity = 1;
+		actor.IsVisible = true;
+		actor.Opacity = 1;
+		actor.Size = new Vector2 (sz.x, sz.y);
+		
+		int ctn = Singleton<GameSettings>.Instance.pointsRange.ball8;
+		
+		Vector3 ctr = dfPivotExtensions.TransformToCenter (dfPivotPoint.TopRight, sz);
+		
+		float angle = 0;
+		
+		Vector4 frame = Singleton<GameSettings>.Instance.frame;
+		
+		actor.RelativePosition = new Vector2 (frame.x, frame.y);
+		frame.x = actor.transform.position.x;
+		frame.y = actor.transform.position.y;
+		
+		actor.RelativePosition = new Vector2 (frame.w, frame.z);
+		frame.w = actor.transform.position.x;
+		frame.z = actor.transform.position.y;
+		
+		float level = (Singleton<GameSettings>.Instance.frame.w - Singleton<GameSettings>.Instance.frame.x) / (frame.w - frame.x);
+		
+		Vector3 curPoint = outPoint () + ctr;		
+		actor.RelativePosition = curPoint;
+		curPoint = actor.transform.position;
+		oldPositon = curPoint;
+		
+		
+		List<MousePath> pathes = new List<MousePath> ();
+		
+		MousePath path = new MousePath ();
+		pathes.Add (path);		
+		
+		for (int i=0; i < ctn; i++) {			
+			float x = UnityEngine.Random.Range (frame.x, frame.w);
+			float y = UnityEngine.Random.Range (frame.y, frame.z);
+			
+			Vector3 nextPoint = new Vector3 (x, y);
+			
+			path.duration += duration (Vector3.Distance (nextPoint, curPoint) * level);
+			
+			if (ctn - i > 4 && path.points.Count > 3 && ball8 (2)) {
+				path = new MousePath ();
+				pathes.Add (path);
+				path.points.Add (nextPoint);
+			}
+			
+			path.points.Add (nextPoint);
+			curPoint = nextPoint;
+		}
+		
+		updateRotation (pathes [0].points [0]);
+		
+		Vector3 lastPoint = outPoint ();		
+		actor.RelativePosition = lastPoint;
+		lastPoint = actor.transform.position;
+		pathes [pathes.Count - 1].points.Add (lastPoint);
+		
+		actor.transform.position = curPoint;
+		
+		TweenParms tweenParm = null;
+		
+		var seq = new Sequence (new SequenceParms ()
+		.OnComplete (startActorMovingAnimation)
+		);			
+
+		for (int i=0; i<pathes.Count; i++) {
+			MousePath p = pathes [i];			
+			tweenParm = p.pathTween ();					
+			if (i == 0) {
+				tweenParm = tweenParm.OnStart (delegate {
+					Singleton<AudioManager>.Instance.play(appearSound);
+				});
+			}
+			if (i == pathes.Count - 1) {
+				tweenParm = tweenParm.OnComplete (delegate {
+					Singleton<AudioManager>.Instance.play(dissapearSound);
+				});
+			}				
+			if (i > 0) {
+				seq.AppendInterval (p.duration * 0.05f * ball8 (1, 6));
+			}
+			seq.Append (HOTween.To (actor.transform, p.duration, tweenParm					
+			.OnUpdate (delegate {
+				updateRotation (actor.transform.position);
+			})));			
+		}
+		
+		seq.AppendInterval (Singleton<GameSettings>.Instance.appearInterval.ball8);
+		seq.Play ();
+		runAnimation = seq;
+		
+	}
+
+	protected void updateRotation (Vector3 newPosition)
+	{
+		Vector3 er = new Vector3 ();
+		er.z = Utils.moveAngle (oldPositon, newPosition) - actor.transform.eulerAngles.z;
+		actor.transform.Rotate (new Vector3 (0, 0, 1), er.z);
+		oldPositon = newPosition;
+	}
+
+	protected override void stopActorMovingAnimation ()
+	{
+		if (runAnimation != null) {
+			HOTween.Kill (actor);
+			HOTween.Kill (runAnimation);			
+			runAnimation = null;
+		}
+	}	
+
+	protected override void actorAnimation (dfSprite spr, float duration)
+	{
+		spr.IsVisible = true;
+		Vector2 pathSize = new Vector2 (sz.x, sz.y);
+		Vector2 pt0 = pathSize * 1.5f;
+		Vector2 pt1 = pathSize * 0.1f;
+		spr.Size = pathSize;
+		spr.Opacity = 0;
+		
+		TweenParms tp0 = new TweenParms ();
+		tp0.Prop ("Opacity", 0.8f);
+		tp0.Ease (EaseType.EaseOutBounce);
+		
+		TweenParms tp1 = new TweenParms ();
+		tp1.Prop ("Opacity", 1f);
+		
+		TweenParms tp2 = new TweenParms ();
+		tp2.Prop ("Opacity", 0f);
+		
+		var seq = new Sequence (new SequenceParms ()
+		.OnComplete (startActorMovingAnimation)
+		);
+		
+		seq.Append (HOTween.To (spr, duration * 0.4f, tp0));
+		seq.AppendCallback (delegate {
+			Singleton<AudioManager>.Instance.play(catchSound);
+		});
+		seq.Append (HOTween.To (spr, duration * 0.3f, tp1));
+		seq.Append (HOTween.To (spr, duration * 0.4f, tp2));
+		seq.AppendInterval (Singleton<GameSettings>.Instance.appearInterval.ball8);
+		
+		seq.Play ();
+		
+	}
+}

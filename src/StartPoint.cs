@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class StartPoint : MonoBehaviour
+{
+
+	public dfLabel titleLabel;
+	public dfButton startBtn;		
+
+	void Start ()
+	{
+		startBtn.MouseUp+=runGame;
+	}
+	
+	private void onEnable(){
+		Holoville.HOTween.HOTween.EnableOverwriteManager(true);
+	}
+	
+	private void onDisable(){
+		Holoville.HOTween.HOTween.DisableOverwriteManager();
+	}
+	
+	
+	void Update ()
+	{
+	
+	}
+
+	void runGame(dfControl control, dfMouseEventArgs args){
+		Application.LoadLevel("mainmenu");
+	}
+
+}
