@@ -31,6 +31,7 @@ public class LogoGallery : MonoBehaviour, IGalleryContorller {
 			logoStorage.Add(logo);
 		}
 		
+		fillGallery();
 	}
 	
 	public void updateWithSize (Vector2 size)
@@ -40,6 +41,7 @@ public class LogoGallery : MonoBehaviour, IGalleryContorller {
 	
 	void fillGallery()
 	{
-		
+		foreach(dfSprite logo in logoStorage)
+			gallery.AddControl(logo);
 	}
 }

@@ -11,11 +11,11 @@ public class StartPoint : MonoBehaviour
 		startBtn.MouseUp+=runGame;
 	}
 	
-	private void onEnable(){
+	private void OnEnable(){
 		Holoville.HOTween.HOTween.EnableOverwriteManager(true);
 	}
 	
-	private void onDisable(){
+	private void OnDisable(){
 		Holoville.HOTween.HOTween.DisableOverwriteManager();
 	}
 	

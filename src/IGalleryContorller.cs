@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface IGalleryContorller {
+	void updateWithSize(Vector2 size);
+}

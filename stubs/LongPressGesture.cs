@@ -1,0 +1,3 @@
+// Stand-in for the gesture library's long press, the type ControllLayerController.OnLongPress takes.
+public class LongPressGesture {
+}
