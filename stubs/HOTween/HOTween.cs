@@ -18,7 +18,7 @@ namespace Holoville.HOTween.Core
         /// <summary>Moves on by time; what is left after the end stays in it. True once it has ended.</summary>
         internal abstract bool Advance(ref float time);
 
-        /// <summary>Kills this when it is the target or tweens the target.</summary>
+        /// <summary>Kills this when it is the target, or a tween of the target.</summary>
         internal abstract void Kill(object target);
     }
 
@@ -192,7 +192,6 @@ namespace Holoville.HOTween
         internal override void Kill(object target)
         {
             if (target == this) killed = true;
-            foreach (var item in items) item.Kill(target);
         }
     }
 

@@ -33,14 +33,14 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             EnablePending();
-            foreach (var b in Behaviours().Where(b => !b.started))
+            foreach (var b in Behaviours())
                 if (b && !b.started)
                 {
                     b.started = true;
                     b.Call("Start");
                 }
-            foreach (var b in Behaviours().Where(b => b.started))
-                if (b) b.Call("Update");
+            foreach (var b in Behaviours())
+                if (b && b.started) b.Call("Update");
             if (pendingLevel == null) return;
             loadedLevelName = pendingLevel;
             pendingLevel = null;
@@ -51,7 +51,7 @@ namespace UnityEngine
 
         private static void EnablePending()
         {
-            foreach (var b in Behaviours().Where(b => !b.enabledCalled))
+            foreach (var b in Behaviours())
                 if (b && !b.enabledCalled)
                 {
                     b.enabledCalled = true;
