@@ -28,11 +28,11 @@ public class GameTests
         output.GetStringBuilder().Clear();
     }
 
-    /// <summary>Runs the commands and gives all printed so far.</summary>
+    /// <summary>Runs the commands and gives all printed so far, with \n line ends.</summary>
     private string Play(params string[] commands)
     {
         foreach (var command in commands) Player.Execute(command);
-        return output.ToString();
+        return output.ToString().Replace("\r", "");
     }
 
     /// <summary>The lines of a show: the visible controls.</summary>
@@ -107,7 +107,7 @@ public class GameTests
         Assert.Contains("'Rate us!'", Shown("play"));
         Play("tap 307 384", "wait 1");
         Assert.Contains("'Play'", Shown("play"));
-        Assert.EndsWith("log: laser\nscene: laser\n", Play("tap 512 650").Replace("\r", ""));
+        Assert.EndsWith("log: laser\nscene: laser\n", Play("tap 512 650"));
         Assert.Equal(1, Singleton<GameState>.Instance.lastGameIndex);
     }
 
@@ -116,7 +116,7 @@ public class GameTests
     {
         ToMenu();
         Assert.EndsWith("url: https://play.google.com/store/apps/details?id=com.valrotia.game.taptapcat\n",
-            Play("tap 922 384", "wait 1", "tap 512 650", "wait 1").Replace("\r", ""));
+            Play("tap 922 384", "wait 1", "tap 512 650", "wait 1"));
     }
 
     [Fact]
@@ -166,18 +166,18 @@ public class GameTests
         ToMenu();
         Play("tap 80 50", "tap 512 640", "tap 80 50", "tap 512 640");
         Assert.DoesNotContain("ad: ", output.ToString());
-        Assert.EndsWith("scene: mainmenu\nlog: OnEnable moregames_3rdparty\nad: moregames_3rdparty\n", Play("tap 80 50", "tap 512 640").Replace("\r", ""));
-        Assert.EndsWith("scene: mainmenu\nlog: OnEnable advertgame_3rdparty\nad: advertgame_3rdparty\n", Play("tap 80 50", "tap 512 640").Replace("\r", ""));
+        Assert.EndsWith("scene: mainmenu\nlog: OnEnable moregames_3rdparty\nad: moregames_3rdparty\n", Play("tap 80 50", "tap 512 640"));
+        Assert.EndsWith("scene: mainmenu\nlog: OnEnable advertgame_3rdparty\nad: advertgame_3rdparty\n", Play("tap 80 50", "tap 512 640"));
     }
 
     [Fact]
     public void LevelButtonLoadsItsSceneAndNothingWithNoName()
     {
         ToMenu();
-        Assert.EndsWith("scene: start\n", Play("tap 80 50").Replace("\r", ""));
+        Assert.EndsWith("scene: start\n", Play("tap 80 50"));
         ToMenu();
         UnityEngine.Object.FindObjectsOfType<LevelButton>()[0].LevelName = "";
-        Assert.EndsWith("scene: mainmenu\n", Play("tap 80 50", "wait 1").Replace("\r", ""));
+        Assert.EndsWith("scene: mainmenu\n", Play("tap 80 50", "wait 1"));
     }
 
     [Fact]
@@ -198,7 +198,11 @@ public class GameTests
         Play("longpress");
         Assert.NotNull(Shown("unlock"));
         // The highlight runs along the arrows, one at a time.
-        var lit = Enumerable.Range(0, 40).Select(i => Play("wait 0.1") != null ? Show().Where(l => l.Contains("'arrow_active'")).ToList() : null).ToList();
+        var lit = Enumerable.Range(0, 40).Select(i =>
+        {
+            Play("wait 0.1");
+            return Show().Where(l => l.Contains("'arrow_active'")).ToList();
+        }).ToList();
         Assert.All(lit, l => Assert.True(l.Count <= 1));
         Assert.Equal(new[] { "item1", "item3", "item5", "item7" }, lit.SelectMany(l => l).Select(l => l.Split(' ')[0]).Distinct().OrderBy(n => n));
         Play("down 212 698", "move 400 698");
@@ -211,7 +215,7 @@ public class GameTests
     {
         ToLevel("mouse");
         Play("longpress", "down 812 698", "move 905 698");
-        Assert.EndsWith("log: Slide failed!!!\n", Play("up 905 698").Replace("\r", ""));
+        Assert.EndsWith("log: Slide failed!!!\n", Play("up 905 698"));
     }
 
     [Fact]
