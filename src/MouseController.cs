@@ -42,6 +42,7 @@ public class MouseController : BaseActorController
 		actor.RelativePosition = curPoint;
 		curPoint = actor.transform.position;
 		oldPositon = curPoint;
+		Vector3 entryPoint = curPoint;
 		
 		
 		List<MousePath> pathes = new List<MousePath> ();
@@ -74,7 +75,7 @@ public class MouseController : BaseActorController
 		lastPoint = actor.transform.position;
 		pathes [pathes.Count - 1].points.Add (lastPoint);
 		
-		actor.transform.position = curPoint;
+		actor.transform.position = entryPoint;
 		
 		TweenParms tweenParm = null;
 		

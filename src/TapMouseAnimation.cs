@@ -41,6 +41,7 @@ public class TapMouseAnimation : MonoBehaviour, IMissTapContorller
 		.OnComplete (remove)
 		);
 		
+		seq.AppendInterval (delay);
 		seq.Append (HOTween.To (spr, duration * 0.4f, tp0));
 		seq.Append (HOTween.To (spr, duration * 0.3f, tp1));
 		seq.Append (HOTween.To (spr, duration * 0.4f, tp2.OnStart(delegate {

@@ -229,6 +229,15 @@ public class GameTests
         Assert.Null(Shown("unlock"));
     }
 
+    [Fact]
+    public void MouseRunsInFromOutsideTheFrame()
+    {
+        ToMenu();
+        Play("tap 512 650", "wait 0.03");
+        var p = UnityEngine.Object.FindObjectsOfType<MouseController>()[0].actor.RelativePosition;
+        Assert.True(p.x < 80 || p.x > 944 || p.y < 120 || p.y > 640, p.ToString());
+    }
+
     [Theory]
     [InlineData("mouse")]
     [InlineData("laser")]
