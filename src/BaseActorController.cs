@@ -43,8 +43,8 @@ public class BaseActorController : MonoBehaviour {
 		.OnComplete (startActorMovingAnimation)
 		);
 		Vector3 curPoint = actor.RelativePosition;
-		int ctn = Singleton<GameSettings>.Instance.pointsRange.ball8;
-		for (int i = 0; i < ctn; i++) {
+		int pointCount = Singleton<GameSettings>.Instance.pointsRange.ball8;
+		for (int i = 0; i < pointCount; i++) {
 			Vector3 nextPoint = framePoint();
 			seq.Append (HOTween.To (actor, duration (Vector3.Distance (curPoint, nextPoint)), new TweenParms ().Prop ("RelativePosition", nextPoint)));
 			curPoint = nextPoint;

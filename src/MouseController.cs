@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class MouseController : BaseActorController
 {
-	private Vector3 oldPositon;
+	private Vector3 oldPosition;
 
 	protected override void startActorMovingAnimation ()
 	{
@@ -18,13 +18,11 @@ public class MouseController : BaseActorController
 		actorSprite.Opacity = 1;
 		actor.IsVisible = true;
 		actor.Opacity = 1;
-		actor.Size = new Vector2 (sz.x, sz.y);
+		actor.Size = sz;
 		
-		int ctn = Singleton<GameSettings>.Instance.pointsRange.ball8;
+		int pointCount = Singleton<GameSettings>.Instance.pointsRange.ball8;
 		
-		Vector3 ctr = dfPivotExtensions.TransformToCenter (dfPivotPoint.TopRight, sz);
-		
-		float angle = 0;
+		Vector3 centerOffset = dfPivotExtensions.TransformToCenter (dfPivotPoint.TopRight, sz);
 		
 		Vector4 frame = Singleton<GameSettings>.Instance.frame;
 		
@@ -36,31 +34,31 @@ public class MouseController : BaseActorController
 		frame.w = actor.transform.position.x;
 		frame.z = actor.transform.position.y;
 		
-		float level = (Singleton<GameSettings>.Instance.frame.w - Singleton<GameSettings>.Instance.frame.x) / (frame.w - frame.x);
+		float scale = (Singleton<GameSettings>.Instance.frame.w - Singleton<GameSettings>.Instance.frame.x) / (frame.w - frame.x);
 		
-		Vector3 curPoint = outPoint () + ctr;		
+		Vector3 curPoint = outPoint () + centerOffset;		
 		actor.RelativePosition = curPoint;
 		curPoint = actor.transform.position;
-		oldPositon = curPoint;
+		oldPosition = curPoint;
 		Vector3 entryPoint = curPoint;
 		
 		
-		List<MousePath> pathes = new List<MousePath> ();
+		List<MousePath> paths = new List<MousePath> ();
 		
 		MousePath path = new MousePath ();
-		pathes.Add (path);		
+		paths.Add (path);		
 		
-		for (int i=0; i < ctn; i++) {			
+		for (int i=0; i < pointCount; i++) {			
 			float x = UnityEngine.Random.Range (frame.x, frame.w);
 			float y = UnityEngine.Random.Range (frame.y, frame.z);
 			
 			Vector3 nextPoint = new Vector3 (x, y);
 			
-			path.duration += duration (Vector3.Distance (nextPoint, curPoint) * level);
+			path.duration += duration (Vector3.Distance (nextPoint, curPoint) * scale);
 			
-			if (ctn - i > 4 && path.points.Count > 3 && ball8 (2)) {
+			if (pointCount - i > 4 && path.points.Count > 3 && ball8 (2)) {
 				path = new MousePath ();
-				pathes.Add (path);
+				paths.Add (path);
 				path.points.Add (nextPoint);
 			}
 			
@@ -68,12 +66,12 @@ public class MouseController : BaseActorController
 			curPoint = nextPoint;
 		}
 		
-		updateRotation (pathes [0].points [0]);
+		updateRotation (paths [0].points [0]);
 		
 		Vector3 lastPoint = outPoint ();		
 		actor.RelativePosition = lastPoint;
 		lastPoint = actor.transform.position;
-		pathes [pathes.Count - 1].points.Add (lastPoint);
+		paths [paths.Count - 1].points.Add (lastPoint);
 		
 		actor.transform.position = entryPoint;
 		
@@ -83,15 +81,15 @@ public class MouseController : BaseActorController
 		.OnComplete (startActorMovingAnimation)
 		);			
 
-		for (int i=0; i<pathes.Count; i++) {
-			MousePath p = pathes [i];			
+		for (int i=0; i<paths.Count; i++) {
+			MousePath p = paths [i];			
 			tweenParm = p.pathTween ();					
 			if (i == 0) {
 				tweenParm = tweenParm.OnStart (delegate {
 					Singleton<AudioManager>.Instance.play(appearSound);
 				});
 			}
-			if (i == pathes.Count - 1) {
+			if (i == paths.Count - 1) {
 				tweenParm = tweenParm.OnComplete (delegate {
 					Singleton<AudioManager>.Instance.play(dissapearSound);
 				});
@@ -113,10 +111,8 @@ public class MouseController : BaseActorController
 
 	protected void updateRotation (Vector3 newPosition)
 	{
-		Vector3 er = new Vector3 ();
-		er.z = Utils.moveAngle (oldPositon, newPosition) - actor.transform.eulerAngles.z;
-		actor.transform.Rotate (new Vector3 (0, 0, 1), er.z);
-		oldPositon = newPosition;
+		actor.transform.Rotate (new Vector3 (0, 0, 1), Utils.moveAngle (oldPosition, newPosition) - actor.transform.eulerAngles.z);
+		oldPosition = newPosition;
 	}
 
 	protected override void stopActorMovingAnimation ()
@@ -131,10 +127,7 @@ public class MouseController : BaseActorController
 	protected override void actorAnimation (dfSprite spr, float duration)
 	{
 		spr.IsVisible = true;
-		Vector2 pathSize = new Vector2 (sz.x, sz.y);
-		Vector2 pt0 = pathSize * 1.5f;
-		Vector2 pt1 = pathSize * 0.1f;
-		spr.Size = pathSize;
+		spr.Size = sz;
 		spr.Opacity = 0;
 		
 		TweenParms tp0 = new TweenParms ();
