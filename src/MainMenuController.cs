@@ -6,7 +6,7 @@ public class MainMenuController : MonoBehaviour {
     /// Static, so the count and the pending placement survive the menu being disabled and
     /// re-enabled.
     /// </summary>
-    private static int i = 0;
+    private static int disableCount = 0;
 
 	// Use this for initialization
 	void Start () 
@@ -32,13 +32,13 @@ public class MainMenuController : MonoBehaviour {
     }
     void OnDisable()
     {
-        // The first two disables queue nothing. After that the placements alternate: i=3 picks
-        // "moregames_3rdparty" and i=4 picks "advertgame_3rdparty".
-        i++;
-        if(i>2)
+        // The first two disables queue nothing. After that the placements alternate: the third picks
+        // "moregames_3rdparty" and the fourth picks "advertgame_3rdparty".
+        disableCount++;
+        if(disableCount>2)
         {
             string[] placements = {"advertgame_3rdparty", "moregames_3rdparty"};
-            placement = placements[i%2];
+            placement = placements[disableCount%2];
             Debug.Log("============================OnDisable *****"+placement+"*****");
         }
     }

@@ -181,8 +181,6 @@ public class MenuGallery : MonoBehaviour {
             
             
 			float swipeDir = pressStartPosition.x - args.Position.x;
-
-			isMouseDown = false;
             
 			// A positive value means the pointer moved left, which brings later items toward the
 			// centre.
@@ -255,9 +253,9 @@ public class MenuGallery : MonoBehaviour {
     
 	private void OnChildMouseUp( dfControl sender, dfMouseEventArgs args )
 	{
-        float percentToSwipe = Vector2.Distance(args.Position, touchStartPosition);
+        float swipeDistance = Vector2.Distance(args.Position, touchStartPosition);
 		// A release more than 20 units from the touch start counts as a swipe, not a tap.
-		if(percentToSwipe > 20) return;
+		if(swipeDistance > 20) return;
 
 		OnChildClick( args.Source );
 	}

@@ -26,15 +26,15 @@ public class PlayMenuButton : MonoBehaviour {
     {
         string selectedGame = galleryController.selectedGameName();
         
-        dfButton remoteBtn = gameObject.GetComponent<dfButton>();
+        dfButton playBtn = gameObject.GetComponent<dfButton>();
         // Shows "Rate us!" when the selected item has no scene name or matches disableGameItem.
         if(!string.IsNullOrEmpty(selectedGame) && disableGameItem!=selectedGame)
         {
-            remoteBtn.Text = remoteBtn.getLocalizedValue("Play");
+            playBtn.Text = playBtn.getLocalizedValue("Play");
         }
         else
         {
-            remoteBtn.Text = remoteBtn.getLocalizedValue("Rate us!");
+            playBtn.Text = playBtn.getLocalizedValue("Rate us!");
         }
     }
     

@@ -80,12 +80,12 @@ public class TapAnimation : MonoBehaviour, IMissTapContorller
 				;
 		
 		// Completion destroys the whole game object, so each instance plays this animation once.
-		Sequence anim0 = new Sequence(new SequenceParms().OnComplete(remove));
-		anim0.AppendInterval(delay);
-		anim0.Append(HOTween.To(spr, duration * 0.4f, tpIn));
-		anim0.Append(HOTween.To(spr, duration * 0.3f, tpMiddle));
-		anim0.Append(HOTween.To(spr, duration * 0.4f, tpOut));
-		anim0.Play();
+		Sequence anim1 = new Sequence(new SequenceParms().OnComplete(remove));
+		anim1.AppendInterval(delay);
+		anim1.Append(HOTween.To(spr, duration * 0.4f, tpIn));
+		anim1.Append(HOTween.To(spr, duration * 0.3f, tpMiddle));
+		anim1.Append(HOTween.To(spr, duration * 0.4f, tpOut));
+		anim1.Play();
 	}
 	public void stopTapAnimation()
 	{

@@ -18,23 +18,23 @@ public class TapMouseAnimation : MonoBehaviour, IMissTapContorller
 	{
 		spr.IsVisible = true;
 		
-		Vector2 pathSize = spr.Size;
-		Vector2 pt0 = pathSize * 0.8f;
-		Vector2 pt1 = pathSize * 1.2f;
-		spr.Size = pathSize;
+		Vector2 baseSize = spr.Size;
+		Vector2 smallSize = baseSize * 0.8f;
+		Vector2 largeSize = baseSize * 1.2f;
+		spr.Size = baseSize;
 		spr.Opacity = 0.5f;
 		
 		TweenParms tp0 = new TweenParms ();
-		tp0.Prop ("Size", pt0);
+		tp0.Prop ("Size", smallSize);
 		tp0.Prop ("Opacity", 1f);
 		tp0.Ease (EaseType.EaseOutBounce);
 		
 		TweenParms tp1 = new TweenParms ();
-		tp1.Prop ("Size", pt1);
+		tp1.Prop ("Size", largeSize);
 		tp1.Prop ("Opacity", 0.7f);
 		
 		TweenParms tp2 = new TweenParms ();
-		tp2.Prop ("Size", pathSize);
+		tp2.Prop ("Size", baseSize);
 		tp2.Prop ("Opacity", 0.0f);
 		
 		var seq = new Sequence (new SequenceParms ()
