@@ -13,7 +13,7 @@ public class UnlockItemAnimation : MonoBehaviour {
 
 	public void Start () {
 		_item = GetComponent<dfSprite>();
-		UpdateOpacity(-1);
+		UpdateHighlight(-1);
 	}
 
 	/// <summary>
@@ -26,7 +26,7 @@ public class UnlockItemAnimation : MonoBehaviour {
 		return _item;
 	}
 
-	public void UpdateOpacity(int currentIndex) {
+	public void UpdateHighlight(int currentIndex) {
 
 		if(_item == null)
 			return;

@@ -41,9 +41,9 @@ public class UnlockSlider : MonoBehaviour {
 		// With 4 arrows: pause 60/4 = 15 frames and maxCount 60 + 15*3 = 105.
 		itemCountPause = (int)(UnlockItemAnimation.iterations * (1.0f/items.Count));
 		maxCount = UnlockItemAnimation.iterations + itemCountPause * (items.Count - 1);
-		int j1 = 0;
+		int itemIndex = 0;
 		foreach(UnlockItemAnimation item in items) {
-			item.index = j1 ++;
+			item.index = itemIndex ++;
 		}
 		// 80% of the span from the first to the last arrow. Arrows at x=20 and x=420 give 320.
 		unlockDistance = 0.8f * (items[items.Count-1].Control().Position.x - items[0].Control().Position.x);
@@ -59,18 +59,18 @@ public class UnlockSlider : MonoBehaviour {
 		if(unslidePanel == null)
 			return;
 
-		slideOpacityAnimation();
+		slideHighlightAnimation();
 
 		if(!isMoveStarted && unslidePanel.IsVisible) 
 			processAutohide(Time.deltaTime);
 	}
 
-	private void slideOpacityAnimation() {
+	private void slideHighlightAnimation() {
 		// One step per frame. A counter of 15 to 29 lights index 1. Steps past the last arrow
 		// light nothing. At maxCount every arrow is reset.
 		int currentIndex = counter == maxCount ? -1 : counter / itemCountPause;
 		foreach(UnlockItemAnimation item in items) {
-			item.UpdateOpacity(currentIndex);
+			item.UpdateHighlight(currentIndex);
 		}
 		counter ++;
 		if (counter > maxCount)
@@ -134,8 +134,6 @@ public class UnlockSlider : MonoBehaviour {
 	{
 		Vector2 position;
 		if(isMoveStarted && unslidePanel.GetHitPosition(args.Ray, out position)) {
-			float percents = (position.x - startUnslidePosition.x) / unlockDistance;
-
 			// Fires on each move event that stays at or beyond unlockDistance.
 			if(position.x - startUnslidePosition.x >= unlockDistance) {
 				if(unlockCompleted != null)
